@@ -63,6 +63,7 @@ public class HudCameraScript : MonoBehaviour {
 
 	void Update () 
 	{
+		gameCalculation();
 		// Same press and release pattern as the handbrake, writing "throttle" and showing
 		// racepressed while held.
 		for(int i=0; i < Input.touchCount;i++)
@@ -139,8 +140,7 @@ public class HudCameraScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Meant to run once per frame. The ratio subtracts deltaTime a second time: totalTime 60,
-	/// mytime 30 and deltaTime 0.02 give 29.98 / 60 ≈ 0.4997, so earning is 120.
+	/// Runs once per frame from Update: timeBarValue is the remaining mytime over totalTime.
 	/// </summary>
 	public void gameCalculation()
 	{
@@ -150,7 +150,7 @@ public class HudCameraScript : MonoBehaviour {
 			
 			if(!gameOver)
 			{
-				timeBarValue = (mytime - Time.deltaTime)/ totalTime;
+				timeBarValue = mytime / totalTime;
 			}
 		}
 		// Checked even while paused, and nothing here clears gameOver once set.

@@ -82,6 +82,12 @@ iTween.MoveTo(exitDialog,iTween.Hash("y",-10f,"easeType",iTween.EaseType.easeOut
 				
 			}
 			
+			if(mhit.collider.gameObject == feedbackButton.gameObject)
+			{
+				audio.PlayOneShot(adio);
+				SendFeedbackMail();
+			}
+			
 			    if(mhit.collider.gameObject == moreappsButton.gameObject)
 			{
 				audio.PlayOneShot(adio);
