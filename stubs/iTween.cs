@@ -1,6 +1,5 @@
 // A small working replacement for iTween, the tween library: only the members that MainMenu calls. MoveTo
 // moves the object's y to the target over the given time, frame by frame, along the named ease curve.
-using System;
 using System.Collections;
 using UnityEngine;
 
@@ -37,7 +36,8 @@ public class iTween : MonoBehaviour
 	{
 		if (elapsed >= time)
 			return;
-		elapsed = Math.Min (elapsed + Time.deltaTime, time);
+		// Frame steps can fall a hair short of the end: within a millisecond of it counts as there.
+		elapsed = elapsed + Time.deltaTime > time - 0.001f ? time : elapsed + Time.deltaTime;
 		float p = elapsed / time, q = p - 1;
 		float eased = easeType == EaseType.easeOutBack
 			? 1 + (back + 1) * q * q * q + back * q * q
