@@ -108,6 +108,7 @@ public class JobTests
 	{
 		PlayerPrefs.SetInt ("mode", 2);
 		PlayerPrefs.SetInt ("check", 1);
+		PlayerPrefs.SetInt ("cam", 1);
 		Assert.Contains ("analytics: screen mode Selection", Play ("Mode Selection"));
 		Assert.Equal (0, Pref ("mode") + Pref ("check") + Pref ("cam"));
 		Assert.Contains ("level " + level + " loaded", Run ("click " + button));
