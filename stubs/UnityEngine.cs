@@ -81,12 +81,10 @@ namespace UnityEngine
 	public class MonoBehaviour : Component
 	{
 		internal bool started;
-		const BindingFlags any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
 		public void StartCoroutine (IEnumerator routine) => Engine.Run (this, routine, null);
-		public void StartCoroutine (string methodName) => Engine.Run (this, (IEnumerator)GetType ().GetMethod (methodName, any).Invoke (this, null), methodName);
+		public void StartCoroutine (string methodName) => Engine.Run (this, (IEnumerator)GetType ().GetMethod (methodName, Engine.anyMethod).Invoke (this, null), methodName);
 		public void StopCoroutine (string methodName) => Engine.routines.RemoveAll (r => r.owner == this && r.name == methodName);
-		internal void Send (string message, object[] args) => GetType ().GetMethod (message, any)?.Invoke (this, args);
 	}
 
 	public class WaitForSeconds
@@ -256,14 +254,20 @@ namespace UnityEngine
 
 		public static void Say (string line) => Console.WriteLine (line);
 
-		public static void Send (MonoBehaviour script, string message, params object[] args) => script.Send (message, args);
+		internal const BindingFlags anyMethod = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+		/// <summary>Calls the script's message method of that name, private or not, if it has one.</summary>
+		public static void Send (MonoBehaviour script, string message, params object[] args) =>
+			script.GetType ().GetMethod (message, anyMethod)?.Invoke (script, args);
 
 		static void Call (string message, Func<MonoBehaviour, bool> when)
 		{
 			foreach (MonoBehaviour s in objects.ToList ().SelectMany (o => o.GetComponents<MonoBehaviour> ()))
 				if (s.gameObject.activeInHierarchy && when (s))
-					s.Send (message, null);
+					Send (s, message);
 		}
+
+		static void StartNewScripts () => Call ("Start", s => !s.started && (s.started = true));
 
 		/// <summary>Loads the level asked for, if any: a new scene, then Awake and Start on each active script.</summary>
 		public static void LoadPending ()
@@ -281,7 +285,7 @@ namespace UnityEngine
 			Say ("level " + name + " loaded");
 			build (name);
 			Call ("Awake", s => true);
-			Call ("Start", s => !s.started && (s.started = true));
+			StartNewScripts ();
 		}
 
 		/// <summary>One frame: Start on scripts not yet started, Update, the coroutines due, then a level load.</summary>
@@ -289,7 +293,7 @@ namespace UnityEngine
 		{
 			Time.deltaTime = frameTime * Time.timeScale;
 			time += Time.deltaTime;
-			Call ("Start", s => !s.started && (s.started = true));
+			StartNewScripts ();
 			Call ("Update", s => s.started);
 			foreach (Routine r in routines.ToList ())
 				if (routines.Contains (r) && time >= r.resumeAt - 0.001)
