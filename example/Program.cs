@@ -89,7 +89,10 @@ public static class Host
 			Engine.Frame ();
 			break;
 		case "touch":
-			Input.touches = new[] { new Touch { position = new Vector2 (at.x, at.y), phase = Enum.Parse<TouchPhase> (w[2], true) } };
+			int finger = w.Length > 3 ? int.Parse (w[3]) : 0;
+			Touch touch = new Touch { fingerId = finger, position = new Vector2 (at.x, at.y), phase = Enum.Parse<TouchPhase> (w[2], true) };
+			Input.touches = Input.touches.Any (t => t.fingerId == finger)
+				? Input.touches.Select (t => t.fingerId == finger ? touch : t).ToArray () : Input.touches.Append (touch).ToArray ();
 			Engine.Frame ();
 			break;
 		case "hit":

@@ -29,30 +29,30 @@ public class BreakScript : MonoBehaviour {
 		        touch = Input.GetTouch (i);
 				myRay = hudCamera.ScreenPointToRay (touch.position);
 
-				// Touches that hit no collider are ignored in both phases. "handbrake" is 1 while
-				// held and goes back to 0 only when the remembered touch ends over this object.
+				// "handbrake" is 1 while held and goes back to 0 when the finger that pressed this
+				// object lifts, wherever it lifts.
 				if (Physics.Raycast (myRay, out hit))
 				{
 					if (touch.phase == TouchPhase.Began)
 					{
-						myTouchCount = i;
                       
 
 						if (hit.collider.gameObject == gameObject)
 						{
+							myTouchCount = touch.fingerId;
 
 							PlayerPrefs.SetFloat("handbrake", 1f);	
 						
 						}
 					}
+				}
 				
 				
-				if (touch.phase == TouchPhase.Ended && i == myTouchCount && hit.collider.gameObject == gameObject)
+				if (touch.phase == TouchPhase.Ended && touch.fingerId == myTouchCount)
 					{
 						PlayerPrefs.SetFloat("handbrake", 0);	
 
 					}
-			}
 		}
 	}
 }

@@ -75,21 +75,21 @@ public class HudCameraScript : MonoBehaviour {
 			{
 				if (touch.phase == TouchPhase.Began)
 				{
-					myTouchCount = i;
 
 					if (hit.collider.gameObject == gameObject) {
+						myTouchCount = touch.fingerId;
 					
 						PlayerPrefs.SetFloat ("throttle", 1f);	
 						racepressed.SetActive (true);	
 					}
 				}
+			}
 				
-				if (touch.phase == TouchPhase.Ended && i == myTouchCount && hit.collider.gameObject == gameObject) 
+				if (touch.phase == TouchPhase.Ended && touch.fingerId == myTouchCount) 
 				{
 						PlayerPrefs.SetFloat ("throttle", 0);
 						racepressed.SetActive (false);	
 				}
-			}
 		}
 		// The settings panel opens only while "pausemenu" is 0, so it cannot open over the pause
 		// dialog.

@@ -136,9 +136,12 @@ namespace UnityEngine
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public enum KeyCode { Escape }
-	public struct Touch { public Vector2 position; public TouchPhase phase; }
+	public struct Touch { public int fingerId; public Vector2 position; public TouchPhase phase; }
 
-	/// <summary>The frame's input; the host sets it, and the one-frame parts are cleared after each frame.</summary>
+	/// <summary>
+	/// The frame's input; the host sets it, and the one-frame parts are cleared after each frame. A touch stays,
+	/// stationary, until a frame in which it ended.
+	/// </summary>
 	public static class Input
 	{
 		public static Vector3 mousePosition;
@@ -299,7 +302,8 @@ namespace UnityEngine
 				if (routines.Contains (r) && time >= r.resumeAt - 0.001)
 					Step (r);
 			Input.mouseDown = Input.mouseUp = false;
-			Input.touches = new Touch[0];
+			Input.touches = Input.touches.Where (t => t.phase != TouchPhase.Ended)
+				.Select (t => new Touch { fingerId = t.fingerId, position = t.position, phase = TouchPhase.Stationary }).ToArray ();
 			Input.keys.Clear ();
 			LoadPending ();
 		}

@@ -15,6 +15,7 @@ public class JobTests
 	{
 		PlayerPrefs.values.Clear ();
 		Time.timeScale = 1;
+		Input.touches = new Touch[0];
 		Screen.width = 1280;
 		Screen.height = 720;
 		Console.SetOut (output);
@@ -178,6 +179,12 @@ public class JobTests
 		Run ("touch raceButton ended");
 		Assert.Equal (0, PlayerPrefs.GetFloat ("throttle"));
 		Assert.False (Shown ("racepressed"));
+		// Lifted off the button, and lifted while a second finger holds the handbrake.
+		Run ("touch raceButton began", "touch gameplay ended");
+		Assert.Equal (0, PlayerPrefs.GetFloat ("throttle"));
+		Assert.False (Shown ("racepressed"));
+		Run ("touch raceButton began", "touch breakButton began 1", "touch raceButton ended");
+		Assert.Equal (0, PlayerPrefs.GetFloat ("throttle"));
 	}
 
 	[Fact]
@@ -186,6 +193,11 @@ public class JobTests
 		Play ("Level1", "touch breakButton began");
 		Assert.Equal (1, PlayerPrefs.GetFloat ("handbrake"));
 		Run ("touch breakButton ended");
+		Assert.Equal (0, PlayerPrefs.GetFloat ("handbrake"));
+		// Lifted off the button, and lifted after the finger that pressed the throttle first.
+		Run ("touch breakButton began", "touch gameplay ended");
+		Assert.Equal (0, PlayerPrefs.GetFloat ("handbrake"));
+		Run ("touch raceButton began", "touch breakButton began 1", "touch raceButton ended", "touch breakButton ended 1");
 		Assert.Equal (0, PlayerPrefs.GetFloat ("handbrake"));
 	}
 
