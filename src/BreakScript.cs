@@ -6,7 +6,7 @@ public class BreakScript : MonoBehaviour {
 	Ray myRay;
 
 	public Touch touch;
-	int myTouchCount;
+	int myFingerId;
 
 	public GameObject breakButton,breakpressed;
 
@@ -39,7 +39,7 @@ public class BreakScript : MonoBehaviour {
 
 						if (hit.collider.gameObject == gameObject)
 						{
-							myTouchCount = touch.fingerId;
+							myFingerId = touch.fingerId;
 
 							PlayerPrefs.SetFloat("handbrake", 1f);	
 						
@@ -48,7 +48,7 @@ public class BreakScript : MonoBehaviour {
 				}
 				
 				
-				if (touch.phase == TouchPhase.Ended && touch.fingerId == myTouchCount)
+				if (touch.phase == TouchPhase.Ended && touch.fingerId == myFingerId)
 					{
 						PlayerPrefs.SetFloat("handbrake", 0);	
 

@@ -36,7 +36,7 @@ public class HudCameraScript : MonoBehaviour {
 	public float totalTime;
 	public int earning;
 
-	private int myTouchCount=1;
+	private int myFingerId=1;
 	RaycastHit hit;
 	Ray myRay,ray;
 	public Touch touch;
@@ -77,7 +77,7 @@ public class HudCameraScript : MonoBehaviour {
 				{
 
 					if (hit.collider.gameObject == gameObject) {
-						myTouchCount = touch.fingerId;
+						myFingerId = touch.fingerId;
 					
 						PlayerPrefs.SetFloat ("throttle", 1f);	
 						racepressed.SetActive (true);	
@@ -85,7 +85,7 @@ public class HudCameraScript : MonoBehaviour {
 				}
 			}
 				
-				if (touch.phase == TouchPhase.Ended && touch.fingerId == myTouchCount) 
+				if (touch.phase == TouchPhase.Ended && touch.fingerId == myFingerId) 
 				{
 						PlayerPrefs.SetFloat ("throttle", 0);
 						racepressed.SetActive (false);	
