@@ -19,7 +19,7 @@ public class Multires : MonoBehaviour {
 		
 		Screen.orientation = ScreenOrientation.AutoRotation;
 		
-		render = (SpriteRenderer)gameObject.GetComponent<SpriteRenderer> ().renderer;
+		render = gameObject.GetComponent<SpriteRenderer> ();
 		
 		Vector3 v3Scale  = Camera.main.WorldToScreenPoint(render.transform.localScale);
 		

@@ -12,7 +12,7 @@ public class MultiresolutionObject : MonoBehaviour {
 		
 		Screen.orientation = ScreenOrientation.LandscapeLeft;
 		
-		render = (SpriteRenderer)gameObject.GetComponent<SpriteRenderer> ().renderer;
+		render = gameObject.GetComponent<SpriteRenderer> ();
 		
 		Vector3 v3Scale  = Camera.main.WorldToScreenPoint(render.transform.localScale);
 		

@@ -62,7 +62,6 @@ namespace UnityEngine
 		public string name => gameObject.name;
 		public string tag => gameObject.tag;
 		public AudioSource audio => GetComponent<AudioSource> ();
-		public Renderer renderer => GetComponent<Renderer> ();
 		public T GetComponent<T> () => gameObject.GetComponent<T> ();
 	}
 
@@ -94,8 +93,7 @@ namespace UnityEngine
 	}
 
 	public class Collider : Component { }
-	public class Renderer : Component { }
-	public class SpriteRenderer : Renderer { }
+	public class SpriteRenderer : Component { }
 	public class TextMesh : Component { public string text = ""; }
 	public class AudioClip { public string name; }
 	public class Collision { public GameObject gameObject; }
