@@ -24,19 +24,17 @@ public class Multires : MonoBehaviour {
 		Vector3 v3Scale  = Camera.main.WorldToScreenPoint(render.transform.localScale);
 		
 		float X = transform.localScale.x;
-		float Y = transform.localScale.y;
 		
 		
 		// Rescales X from an 800x480 layout to the screen aspect: on 1280x720, X * 0.6 * 1.778 ≈
 		// 1.067 X. Position X gets the same factor; Y is unchanged.
-		float sX = X * 480/800 * width /  height;
-		float sY = Y * 800/480 * width /  height;
+		float sX = X * y/x * width /  height;
 		
 		
 		
 		transform.localScale = new Vector3 (sX, transform.localScale.y, transform.localScale.z);
 		
-		float pX = transform.localPosition.x * 480/800 * width /  height;
+		float pX = transform.localPosition.x * y/x * width /  height;
 		
 		
 		transform.localPosition = new Vector3 (pX, transform.localPosition.y, transform.localPosition.z);

@@ -20,33 +20,17 @@ public class MultiresolutionObject : MonoBehaviour {
 		float height = Screen.height;
 		
 		float X = transform.localScale.x;
-		float Y = transform.localScale.y;
 		
 		
-		float sX = X * 480/800 * height /  width;
-		
-		float gX = X * 480/800 * width /  height;
-		
-		float hX = X * 800/480 * width /  height;
-		
-		float kX = X * 800/480 * height /  width;
-		
-		
-		float sY = Y * 480/800 * height /  width;
-		
-		float mY = Y * 480/800 * width /  height;
-		
-		float nY = Y * 800/480 * width /  height;
-		
-		float pY = Y * 800/480 * height /  width;
+		float sX = X * y/x * width /  height;
 		
 		
 		
 		// Same factor as Multires: on a 2:1 screen X becomes 0.6 * 2.0 = 1.2 times its authored
 		// value.
-		transform.localScale = new Vector3 (gX, transform.localScale.y, transform.localScale.z);
+		transform.localScale = new Vector3 (sX, transform.localScale.y, transform.localScale.z);
 
-		float pX = transform.localPosition.x * 480/800 * width /  height;
+		float pX = transform.localPosition.x * y/x * width /  height;
 		
 		
 		transform.localPosition = new Vector3 (pX, transform.localPosition.y, transform.localPosition.z);
