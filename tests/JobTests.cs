@@ -6,7 +6,7 @@ using Xunit;
 // The engine stand-in's state is static, so the tests run one at a time.
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-/// <summary>One test a job of ../shared/JOBS.md through the host's scenes and commands, then the rules they rest on.</summary>
+/// <summary>One test for each thing the scripts do, through the host's scenes and commands, then the rules they rest on.</summary>
 public class JobTests
 {
 	readonly StringWriter output = new StringWriter ();
