@@ -300,8 +300,7 @@ namespace UnityEngine
 				if (routines.Contains (r) && time >= r.resumeAt - 0.001)
 					Step (r);
 			Input.mouseDown = Input.mouseUp = false;
-			Input.touches = Input.touches.Where (t => t.phase != TouchPhase.Ended)
-				.Select (t => new Touch { fingerId = t.fingerId, position = t.position, phase = TouchPhase.Stationary }).ToArray ();
+			Input.touches = Input.touches.Where (t => t.phase != TouchPhase.Ended).Select (t => t with { phase = TouchPhase.Stationary }).ToArray ();
 			Input.keys.Clear ();
 			LoadPending ();
 		}
